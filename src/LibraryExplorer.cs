@@ -513,6 +513,11 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             ExecuteCommand("OpenLibraryItem");
         }
 
+        internal void OnHelp(object sender, EventArgs e)
+        {
+            Help();
+        }
+
         // Print events
         internal void OnSelectReport(object sender, EventArgs e)
         {
