@@ -8,8 +8,23 @@ using System.Text;
 using System.Windows.Forms;
 using BrariVan.Application.Framework.AOM;
 using BrariVan.Application.Framework.WinForms;
+using BrariVan.Business.Administration;
 using BrariVan.Core.DataAccess;
 using BrariVan.Framework.ErrorHandling;
+
+namespace BrariVan.Business.Administration
+{
+    public sealed class AdministrationErrorCode : ErrorCode
+    {
+        private AdministrationErrorCode(string code) : base(code) { }
+
+        [DefaultErrorMessage("Error printing a report")]
+        public static readonly AdministrationErrorCode ReportError = new AdministrationErrorCode("Module.Administration.001");
+
+        [DefaultErrorMessage("Error opening the administration console")]
+        public static readonly AdministrationErrorCode ConsoleError = new AdministrationErrorCode("Module.Administration.002");
+    }
+}
 
 namespace BrariVan.Application.TechnicianClient.AddIn.Administration
 {
@@ -30,17 +45,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Administration
             ReportingModule = (ReportingModule)AddModule(new ReportingModule(this));
             AdministrationModule = (AdministrationModule)AddModule(new AdministrationModule(this));
         }
-    }
-
-    public sealed class AdministrationErrorCode : ErrorCode
-    {
-        private AdministrationErrorCode(string code) : base(code) { }
-
-        [DefaultErrorMessage("Error printing a report")]
-        public static readonly AdministrationErrorCode ReportError = new AdministrationErrorCode("Module.Administration.001");
-
-        [DefaultErrorMessage("Error opening the administration console")]
-        public static readonly AdministrationErrorCode ConsoleError = new AdministrationErrorCode("Module.Administration.002");
     }
 
     /// <summary>Holds the reporting commands; it has no explorer of its own.</summary>

@@ -9,8 +9,10 @@ using System.Windows.Forms;
 
 namespace BrariVan.Application.Framework.WinForms
 {
-    public class BrariVanToolStrip : ToolStrip, IMetadataContainable, IPersistComponentSettings
+    public class BrariVanToolStrip : ToolStrip, IMetadataContainable, IPersistComponentSettings, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         private readonly MetadataCollection _metadataIds = new MetadataCollection();
         public MetadataCollection MetadataIds { get { return _metadataIds; } }
         public string SettingsKey { get; set; }

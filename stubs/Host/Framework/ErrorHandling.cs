@@ -67,16 +67,20 @@ namespace BrariVan.Framework.ErrorHandling
     }
 }
 
+// The host's namespaces below hold nothing the add-in uses; it imports them, so each keeps one type.
 namespace BrariVan.Framework.ErrorHandling.Common
 {
+    public static class ErrorHandlingNamespace { }
 }
 
 namespace BrariVan.Utility.Common
 {
+    public static class UtilityNamespace { }
 }
 
 namespace BrariVan.Utility.Common.BOM
 {
+    public static class UtilityBomNamespace { }
 }
 
 namespace BrariVan.Utility.Common.Logging

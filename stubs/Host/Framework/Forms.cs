@@ -10,14 +10,8 @@ using BrariVan.Core.Localization;
 
 namespace BrariVan.Application.Framework.WinForms.Controls
 {
-}
-
-namespace BrariVan.Application.TechnicianClient
-{
-}
-
-namespace BrariVan.Business.Administration
-{
+    /// <summary>The add-in imports this namespace but uses none of its controls.</summary>
+    public static class ControlsNamespace { }
 }
 
 namespace BrariVan.Application.Framework.WinForms

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BrariVan.Application.Framework.AOM;
+using BrariVan.Application.Framework.WinForms;
+using BrariVan.Application.TechnicianClient;
+using BrariVan.Application.TechnicianClient.AddIn.Administration;
+using BrariVan.Application.TechnicianClient.AddIn.Library;
+using BrariVan.Core.DataAccess;
+using Xunit;
+
+namespace BrariVan.Library.Tests
+{
+    /// <summary>
+    /// The client as a user runs it: started by the host's start-up path for "admin" on its own UI
+    /// thread, the Library explorer shown. Dialogs are answered from a queue and recorded.
+    /// </summary>
+    public sealed class ClientFixture : IDisposable
+    {
+        private readonly Thread _uiThread;
+        private readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
+
+        public ClientFixture()
+        {
+            var ready = new ManualResetEventSlim();
+            Exception failure = null;
+            _uiThread = new Thread(() =>
+            {
+                try
+                {
+                    TDE.DialogResponder = Respond;
+                    AddIn = new LibraryAddIn();
+                    Administration = new AdministrationAddIn();
+                    Console = ClientStartup.Start("admin", AddIn, Administration);
+                    Console.Show();
+                    Explorer = (LibraryExplorer)Console.ShowModule(AddIn.LibraryModule);
+                }
+                catch (Exception error)
+                {
+                    failure = error;
+                }
+                ready.Set();
+                if (failure == null) System.Windows.Forms.Application.Run(Console);
+            });
+            _uiThread.SetApartmentState(ApartmentState.STA);
+            _uiThread.IsBackground = true;
+            _uiThread.Start();
+            ready.Wait();
+            if (failure != null) throw new InvalidOperationException("The client did not start.", failure);
+        }
+
+        public LibraryAddIn AddIn { get; private set; }
+        public AdministrationAddIn Administration { get; private set; }
+        public TechnicianClientConsole Console { get; private set; }
+        public LibraryExplorer Explorer { get; private set; }
+        public List<string> Dialogs { get; } = new List<string>();
+
+        public BrariVanGrid Grid { get { return ((LibraryBrowsePanel)Explorer.BrowseControl).LibraryGrid; } }
+
+        /// <summary>Queues the answers the next dialogs get; unqueued ones get OK, Yes or No (save prompt).</summary>
+        public void Answer(params DialogResult[] answers)
+        {
+            foreach (DialogResult answer in answers) _answers.Enqueue(answer);
+        }
+
+        private DialogResult Respond(string message, string title, MessageBoxButtons buttons)
+        {
+            Dialogs.Add(title + ": " + message);
+            if (_answers.Count > 0) return _answers.Dequeue();
+            if (buttons == MessageBoxButtons.YesNo) return DialogResult.Yes;
+            if (buttons == MessageBoxButtons.YesNoCancel) return DialogResult.No;
+            return DialogResult.OK;
+        }
+
+        /// <summary>Runs on the UI thread, as the user's clicks do.</summary>
+        public void Ui(Action action)
+        {
+            Console.Invoke(action);
+        }
+
+        public T Ui<T>(Func<T> function)
+        {
+            T result = default(T);
+            Console.Invoke((Action)(() => result = function()));
+            return result;
+        }
+
+        /// <summary>Closes every window but the console, reloads the demo rows and the grid, forgets the dialogs.</summary>
+        public void Reset()
+        {
+            Ui(() =>
+            {
+                _answers.Clear();
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != Console).ToList())
+                {
+                    _answers.Enqueue(DialogResult.No);
+                    form.Close();
+                    _answers.Clear();
+                }
+                Sql(File.ReadAllText(Path.Combine(RepositoryRoot, "stubs", "sql", "demo.sql")));
+                Grid.GridView.DataSource = null;
+                Grid.InitializeGrid(TDE.Credentials);
+                Grid.GridView.ClearSelection();
+                TDE.ActiveWindow = Explorer;
+                Dialogs.Clear();
+            });
+        }
+
+        public static string RepositoryRoot
+        {
+            get
+            {
+                string directory = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(directory, "BrariVan.Library.slnx"))) directory = Path.GetDirectoryName(directory);
+                return directory;
+            }
+        }
+
+        /// <summary>Runs SQL in its own session and returns the first column of the first row.</summary>
+        public static object Sql(string sql, params object[] args)
+        {
+            DBSession session = DBSession.OpenNew(TDE.Credentials);
+            try
+            {
+                using (session.Connect())
+                {
+                    return session.Scalar(sql, args);
+                }
+            }
+            finally
+            {
+                session.Close();
+            }
+        }
+
+        /// <summary>The id of the library item with that name.</summary>
+        public static int IdOf(string name)
+        {
+            return Convert.ToInt32(Sql("SELECT \"LIB_ID\" FROM vLibraryBrowse WHERE \"ITEM\" = @p0", name));
+        }
+
+        /// <summary>Selects the grid rows of the named items, as a click (and Ctrl+click) does.</summary>
+        public void Select(params string[] names)
+        {
+            Ui(() =>
+            {
+                Grid.SelectRows(names.Select(IdOf).ToArray());
+                Explorer.ExplorerCommands.ValidateCommandsState();
+            });
+        }
+
+        /// <summary>Signs admin in again and puts the fixture's add-ins back under their keys.</summary>
+        public void Restore()
+        {
+            TDE.SignIn("admin");
+            TDE.AddIns[AddIn.GetType().FullName] = AddIn;
+            TDE.AddIns[Administration.GetType().FullName] = Administration;
+        }
+
+        public void Dispose()
+        {
+            Ui(() => Console.Close());
+        }
+    }
+
+    [CollectionDefinition("Client")]
+    public class ClientCollection : ICollectionFixture<ClientFixture>
+    {
+    }
+}
