@@ -114,6 +114,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 				System.Text.StringBuilder undeletableItems = new System.Text.StringBuilder();
 				System.Text.StringBuilder lockedForOthersItems = new System.Text.StringBuilder();
 				IdCollection ids = this.SelectedEntitiesIds;
+				IdCollection deletedIds = new IdCollection();
 
 				using (dbSession = dbSession.Connect())
 				{
@@ -129,6 +130,12 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 							if (!String.IsNullOrEmpty(resourceAllocation.Name))
 							{
 								undeletableItems.AppendLine(resourceAllocation.Name);
+							}
+
+							// The lock taken to delete it is given back, as the item stays.
+							if (resourceAllocation.WasLocked && !resourceAllocation.WasAlreadyLockedBySelf)
+							{
+								LibraryAddIn.Instance.LibraryModule.Service.UnlockResourceAllocation(dbSession, resourceAllocation);
 							}
 						}
 						else if (!resourceAllocation.WasLocked)
@@ -161,6 +168,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 							{
 								// Delete the item
 								LibraryAddIn.Instance.LibraryModule.Service.DeleteResourceAllocation(dbSession, resourceAllocation);
+								deletedIds.Add(resourceAllocationId);
 							}
 						}
 					}
@@ -168,9 +176,9 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 					// All deletions are committed together after the loop, so a failure while
 					// saving loses every deletion in the batch.
 					dbSession.SaveChanges();
-					// The event carries every selected id, including the skipped ones, so
-					// listeners cannot tell which items were really deleted.
-					LibraryAddIn.Instance.LibraryModule.Events.LibraryItemsDeleted(null, new MultiLibraryItemsEventArgs(ids));
+					// The event carries the ids of the deleted items only, so the skipped ones stay
+					// in the listeners' lists.
+					LibraryAddIn.Instance.LibraryModule.Events.LibraryItemsDeleted(null, new MultiLibraryItemsEventArgs(deletedIds));
 
 					// Inform if there were any errors when deleting items
 					if (undeletableItems.Length > 0 || lockedForOthersItems.Length > 0)

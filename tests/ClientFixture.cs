@@ -147,15 +147,76 @@ namespace BrariVan.Library.Tests
         {
             Ui(() =>
             {
+                FocusExplorer();
                 Grid.SelectRows(names.Select(IdOf).ToArray());
-                Explorer.ExplorerCommands.ValidateCommandsState();
             });
+        }
+
+        /// <summary>A menu item of the console's main menu, by the keys of its path ("Edit", "Edit.CheckOutLibraryItem").</summary>
+        public ToolStripMenuItem MenuItem(params string[] path)
+        {
+            ToolStripItemCollection items = Console.MenuStrip.Items;
+            ToolStripMenuItem item = null;
+            foreach (string key in path)
+            {
+                item = (ToolStripMenuItem)items[key];
+                items = item.DropDownItems;
+            }
+            return item;
+        }
+
+        /// <summary>An item of the console's tool strips, by name.</summary>
+        public ToolStripItem ToolButton(string name)
+        {
+            return Console.ToolStripContainer.TopToolStripPanel.Controls.OfType<ToolStrip>()
+                .SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Name == name);
+        }
+
+        /// <summary>The open editor of the named item, or null.</summary>
+        public static LibraryItemDetailWindow Editor(string name)
+        {
+            return TDE.OpenedEditors.OfType<LibraryItemDetailWindow>().FirstOrDefault(e => e.ResourceAllocation.Name == name);
+        }
+
+        /// <summary>A control of a form or panel, by name, searched through its children.</summary>
+        public static T Find<T>(Control parent, string name) where T : class
+        {
+            Control[] found = parent.Controls.Find(name, true);
+            return found.Length == 0 ? null : found[0] as T;
+        }
+
+        /// <summary>A menu item of an editor's menu strip, by name, searched through the drop-downs.</summary>
+        public static ToolStripMenuItem EditorMenuItem(Form editor, string name)
+        {
+            var pending = new Stack<ToolStripItem>(editor.MainMenuStrip.Items.Cast<ToolStripItem>());
+            while (pending.Count > 0)
+            {
+                var item = pending.Pop() as ToolStripMenuItem;
+                if (item == null) continue;
+                if (item.Name == name) return item;
+                foreach (ToolStripItem child in item.DropDownItems) pending.Push(child);
+            }
+            return null;
+        }
+
+        /// <summary>Types into a bound control: sets its text and writes it to the bound object, as leaving the box does.</summary>
+        public static void Type(Control control, string text)
+        {
+            control.Text = text;
+            control.DataBindings["Text"].WriteValue();
+        }
+
+        /// <summary>The focus goes back to the console and its explorer.</summary>
+        public void FocusExplorer()
+        {
+            TDE.ActiveWindow = Explorer;
         }
 
         /// <summary>Signs admin in again and puts the fixture's add-ins back under their keys.</summary>
         public void Restore()
         {
             TDE.SignIn("admin");
+            TDE.ActiveApplicationConsole = Console;
             TDE.AddIns[AddIn.GetType().FullName] = AddIn;
             TDE.AddIns[Administration.GetType().FullName] = Administration;
         }
