@@ -94,7 +94,8 @@ namespace BrariVan.Library.Tests
             Ui(() =>
             {
                 _answers.Clear();
-                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != Console).ToList())
+                var forms = System.Windows.Forms.Application.OpenForms.Cast<Form>().Concat(TDE.OpenedEditors.Cast<Form>());
+                foreach (Form form in forms.Where(f => f != Console).Distinct().ToList())
                 {
                     _answers.Enqueue(DialogResult.No);
                     form.Close();

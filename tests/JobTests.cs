@@ -39,7 +39,7 @@ namespace BrariVan.Library.Tests
 
         private DataRow GridRow(string name)
         {
-            return _client.Grid.Table.Rows.Cast<DataRow>().FirstOrDefault(r => (string)r["ITEM"] == name);
+            return _client.Grid.Table.Rows.Cast<DataRow>().FirstOrDefault(r => r.RowState != DataRowState.Deleted && (string)r["ITEM"] == name);
         }
 
         private static long OpenLoans(string name)

@@ -33,7 +33,7 @@ namespace BrariVan.Library.Tests
         {
             _client.Ui(() =>
             {
-                Assert.Contains(_client.Console.ModuleButtons, b => b.Text == "Library");
+                Assert.Equal(new[] { "Library" }, _client.Console.ModuleButtons.Select(b => b.Text));
                 var file = (ToolStripMenuItem)_client.Console.MenuStrip.Items["File"];
                 var newMenu = (ToolStripMenuItem)file.DropDownItems["File.New"];
                 var newItem = (ToolStripMenuItem)newMenu.DropDownItems["File.NewLibraryItem"];

@@ -88,6 +88,12 @@ namespace BrariVan.Application.Framework.WinForms
         public bool HasPaddingForErrorIcon { get; set; }
         public ErrorIconAlignment ErrorIconAlignment { get; set; }
 
+        /// <summary>A read-only box has nothing to write back, so it is not validated.</summary>
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            if (!ReadOnly) base.OnValidating(e);
+        }
+
         [Bindable(true), Browsable(true)]
         public override string Text
         {

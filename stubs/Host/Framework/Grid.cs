@@ -216,7 +216,7 @@ namespace BrariVan.Application.Framework.WinForms
             get
             {
                 return _view.SelectedRows.Cast<DataGridViewRow>().OrderBy(r => r.Index)
-                    .Select(r => r.DataBoundItem as DataRowView).Where(r => r != null)
+                    .Select(r => r.DataBoundItem as DataRowView).Where(r => r != null && IsLive(r.Row))
                     .Select(r => new BrariVanDataRow(r.Row)).ToArray();
             }
         }
@@ -227,11 +227,16 @@ namespace BrariVan.Application.Framework.WinForms
             {
                 DataGridViewRow current = _view.CurrentRow != null && _view.CurrentRow.Selected ? _view.CurrentRow : _view.SelectedRows.Cast<DataGridViewRow>().FirstOrDefault();
                 var item = current == null ? null : current.DataBoundItem as DataRowView;
-                return item == null ? null : new BrariVanDataRow(item.Row);
+                return item == null || !IsLive(item.Row) ? SelectedDataRows.FirstOrDefault() : new BrariVanDataRow(item.Row);
             }
         }
 
-        public int SelectedDataRowCount { get { return _view.SelectedRows.Count; } }
+        public int SelectedDataRowCount { get { return SelectedDataRows.Length; } }
+
+        private static bool IsLive(DataRow row)
+        {
+            return row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached;
+        }
 
         /// <summary>Selects the rows whose primary key is among the ids.</summary>
         public void SelectRows(params int[] ids)
@@ -258,7 +263,7 @@ namespace BrariVan.Application.Framework.WinForms
         {
             if (_table == null) return null;
             string key = View.PrimaryKeyField;
-            return _table.Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToInt32(r[key]) == id);
+            return _table.Rows.Cast<DataRow>().FirstOrDefault(r => IsLive(r) && Convert.ToInt32(r[key]) == id);
         }
 
         /// <summary>Reads those rows again by primary key: changed rows are updated, new ones added, vanished ones removed.</summary>
@@ -273,7 +278,7 @@ namespace BrariVan.Application.Framework.WinForms
                 DataRow read = fresh.Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToInt32(r[key]) == id);
                 if (read == null)
                 {
-                    if (row != null) _table.Rows.Remove(row);
+                    if (row != null) row.Delete();
                 }
                 else if (row == null) _table.ImportRow(read);
                 else row.ItemArray = read.ItemArray;
@@ -287,7 +292,7 @@ namespace BrariVan.Application.Framework.WinForms
             foreach (int id in ids)
             {
                 DataRow row = FindRow(id);
-                if (row != null) _table.Rows.Remove(row);
+                if (row != null) row.Delete();
             }
             _table.AcceptChanges();
         }

@@ -50,6 +50,8 @@ namespace BrariVan.Application.Framework.WinForms
                 _resultGrid.ViewDefinitions.Clear();
                 var view = new ViewDefinition { TableName = value.GridTableName };
                 foreach (string field in value.HiddenFields) view.HiddenFields.Add(new FieldObject(field));
+                var conversion = value.Module.Commands[value.DataRowConversionCommandName] as GetEntityFromDataRowCommand;
+                if (conversion != null) view.KeyFields.Add(new FieldObject(conversion.KeyField) { IsPrimaryKey = true });
                 _resultGrid.ViewDefinitions.Add(view);
             }
         }

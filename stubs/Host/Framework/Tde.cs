@@ -43,7 +43,8 @@ namespace BrariVan.Core.Security
     public class SecurityManager
     {
         private readonly HashSet<string> _granted = new HashSet<string>();
-        private readonly SecurableOperationCollection _registered = new SecurableOperationCollection();
+        // The modules register their operations once per run; signing in again keeps them.
+        private static readonly SecurableOperationCollection _registered = new SecurableOperationCollection();
 
         public UserInformation User { get; private set; }
         public List<UserInformation> Users { get; private set; }
