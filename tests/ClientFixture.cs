@@ -169,7 +169,7 @@ namespace BrariVan.Library.Tests
         /// <summary>An item of the console's tool strips, by name.</summary>
         public ToolStripItem ToolButton(string name)
         {
-            return Console.ToolStripContainer.TopToolStripPanel.Controls.OfType<ToolStrip>()
+            return Console.ToolStripContainer.ContentPanel.Controls.OfType<ToolStrip>()
                 .SelectMany(s => s.Items.Cast<ToolStripItem>()).First(i => i.Name == name);
         }
 

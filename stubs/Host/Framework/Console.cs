@@ -125,6 +125,12 @@ namespace BrariVan.Application.TechnicianClient
             }
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            _split.SplitterDistance = 200;
+        }
+
         private void ShowActiveHelp()
         {
             var explorer = ActiveExplorer as BrariVanApplicationExplorer;

@@ -198,7 +198,7 @@ namespace BrariVan.Application.Framework.WinForms
         protected void CleanupPanelResources() { }
     }
 
-    /// <summary>Puts tool strips into a tool strip container and lists them in a View > Toolbars menu.</summary>
+    /// <summary>Puts tool strips, one a row, at the top of a tool strip container's content and lists them in a View > Toolbars menu.</summary>
     public class ToolbarManager : IDisposable
     {
         private readonly ToolStripContainer _container;
@@ -216,7 +216,13 @@ namespace BrariVan.Application.Framework.WinForms
                 ToolStrip strip = panel.ToolStrip;
                 if (_strips.Contains(strip)) continue;
                 _strips.Add(strip);
-                _container.TopToolStripPanel.Join(strip, _container.TopToolStripPanel.Rows.Length);
+                strip.Dock = DockStyle.Top;
+                _container.ContentPanel.Controls.Add(strip);
+                if (_strips.Count > 1)
+                {
+                    // Docked controls at the back come first: each new strip goes below the ones before it.
+                    _container.ContentPanel.Controls.SetChildIndex(strip, _container.ContentPanel.Controls.GetChildIndex(_strips[_strips.Count - 2]));
+                }
             }
         }
 
@@ -240,7 +246,7 @@ namespace BrariVan.Application.Framework.WinForms
 
         public void CleanUp()
         {
-            foreach (ToolStrip strip in _strips) _container.TopToolStripPanel.Controls.Remove(strip);
+            foreach (ToolStrip strip in _strips) _container.ContentPanel.Controls.Remove(strip);
             _strips.Clear();
         }
 

@@ -104,7 +104,7 @@ namespace BrariVan.Application.Framework.WinForms
     public class BrariVanSearchToolStripPanel : BrariVanToolStripPanel
     {
         private readonly BrariVanToolStrip _toolStrip = new BrariVanToolStrip { Text = "Search Toolbar" };
-        private readonly ToolStripTextBox _searchBox = new ToolStripTextBox { Name = "searchToolStripTextBox" };
+        private readonly ToolStripTextBox _searchBox = new ToolStripTextBox { Name = "searchToolStripTextBox", AutoSize = false, Size = new Size(180, 23) };
 
         public BrariVanSearchToolStripPanel(string settingsKey)
         {
