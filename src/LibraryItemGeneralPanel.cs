@@ -66,11 +66,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
                 allocatedToComboBox.SelectedIndex = -1;
             }
             checkOutDateTextBox.Text = _resourceAllocation.CheckOutDate.HasValue ? _resourceAllocation.CheckOutDate.Value.ToString("g") : string.Empty;
-            dueDatePicker.Checked = _resourceAllocation.DueDate.HasValue;
-            if (_resourceAllocation.DueDate.HasValue)
-            {
-                dueDatePicker.Value = _resourceAllocation.DueDate.Value;
-            }
+            dueDatePicker.Value = _resourceAllocation.DueDate.HasValue ? _resourceAllocation.DueDate.Value : DateTime.Today;
             _refreshing = false;
         }
 
@@ -83,6 +79,12 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             bool editable = !_detailWindow.ReadOnly && _resourceAllocation.Status == ResourceAllocationStatus.PendingOut;
             allocatedToComboBox.Enabled = editable;
             dueDatePicker.Enabled = editable;
+
+            // The date shown is the due date, also when the user keeps it.
+            if (editable && !_resourceAllocation.DueDate.HasValue)
+            {
+                _resourceAllocation.DueDate = dueDatePicker.Value.Date;
+            }
         }
 
         private void allocatedToComboBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -96,7 +98,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
         private void dueDatePicker_ValueChanged(object sender, EventArgs e)
         {
             if (_refreshing) return;
-            _resourceAllocation.DueDate = dueDatePicker.Checked ? dueDatePicker.Value.Date : (DateTime?)null;
+            _resourceAllocation.DueDate = dueDatePicker.Value.Date;
         }
 
         #endregion
@@ -145,7 +147,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             this.dueDateLabel.AutoSize = true;
             this.dueDatePicker.Name = "dueDatePicker";
             this.dueDatePicker.Format = DateTimePickerFormat.Short;
-            this.dueDatePicker.ShowCheckBox = true;
             this.dueDatePicker.Dock = DockStyle.Fill;
             this.dueDatePicker.ValueChanged += new EventHandler(this.dueDatePicker_ValueChanged);
             // 

@@ -228,7 +228,6 @@ namespace BrariVan.Library.Tests
                 var dueDate = ClientFixture.Find<DateTimePicker>(editor, "dueDatePicker");
                 Assert.True(allocatedTo.Enabled);
                 allocatedTo.SelectedIndex = allocatedTo.FindStringExact("tech");
-                dueDate.Checked = true;
                 dueDate.Value = DateTime.Today.AddDays(7);
                 Save(editor);
                 Assert.Equal(ResourceAllocationStatus.Out, editor.ResourceAllocation.Status);

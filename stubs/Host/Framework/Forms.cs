@@ -104,7 +104,7 @@ namespace BrariVan.Application.Framework.WinForms
             BomObject = bomObject;
             EditableObjectChangeType = changeType;
             var notifying = bomObject as INotifyPropertyChanged;
-            if (notifying != null) notifying.PropertyChanged += (s, e) => { if (_bound) IsDirty = true; };
+            if (notifying != null) notifying.PropertyChanged += (s, e) => { if (_bound) { IsDirty = true; ReadBoundValues(this); } };
             KeyPreview = true;
         }
 
@@ -215,6 +215,16 @@ namespace BrariVan.Application.Framework.WinForms
             base.OnFormClosed(e);
             TDE.EditorClosed(this);
             DisposeCore();
+        }
+
+        /// <summary>Shows the bound object's values again in every bound control.</summary>
+        private static void ReadBoundValues(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                foreach (Binding binding in control.DataBindings) binding.ReadValue();
+                ReadBoundValues(control);
+            }
         }
 
         private static void ApplyReadOnly(Control parent)
