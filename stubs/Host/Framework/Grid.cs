@@ -197,7 +197,7 @@ namespace BrariVan.Application.Framework.WinForms
                 {
                     string sql = "SELECT * FROM " + View.TableName;
                     if (ids != null) return session.Select(sql + " WHERE \"" + View.PrimaryKeyField + "\" = ANY(@p0)", (object)ids);
-                    return session.Select(sql + (View.MaxRows > 0 ? " LIMIT " + View.MaxRows : string.Empty));
+                    return View.MaxRows > 0 ? session.Select(sql + " LIMIT @p0", View.MaxRows) : session.Select(sql);
                 }
             }
             finally
