@@ -131,6 +131,28 @@ namespace BrariVan.Application.TechnicianClient
             _split.SplitterDistance = 200;
         }
 
+        /// <summary>Runs the enabled menu item whose shortcut the keys are, wherever it sits in the menus.</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            ToolStripMenuItem item = FindShortcut(_menuStrip.Items, keyData);
+            if (item == null) return base.ProcessCmdKey(ref msg, keyData);
+            item.PerformClick();
+            return true;
+        }
+
+        private static ToolStripMenuItem FindShortcut(ToolStripItemCollection items, Keys keys)
+        {
+            foreach (ToolStripItem entry in items)
+            {
+                var item = entry as ToolStripMenuItem;
+                if (item == null || !item.Enabled) continue;
+                if (item.ShortcutKeys == keys) return item;
+                ToolStripMenuItem found = FindShortcut(item.DropDownItems, keys);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
         private void ShowActiveHelp()
         {
             var explorer = ActiveExplorer as BrariVanApplicationExplorer;
