@@ -156,6 +156,8 @@ namespace BrariVan.Library.Tests
                 Assert.Equal(1, editor.ResourceAllocation.History.Count);
                 OpenEditor(Available);
                 Assert.Single(TDE.OpenedEditors);
+                editor.Close();
+                Assert.Empty(_client.Dialogs);
             });
         }
 

@@ -149,6 +149,7 @@ namespace BrariVan.Application.Framework.WinForms
             BindFormToData();
             foreach (BrariVanPanel panel in BrariVanPanel.FindPanels(this)) panel.Bind();
             PostBindFormToData();
+            TreatEmptyTextAsNull(this);
             _bound = true;
             IsDirty = false;
             if (ReadOnly) ApplyReadOnly(this);
@@ -215,6 +216,22 @@ namespace BrariVan.Application.Framework.WinForms
             base.OnFormClosed(e);
             TDE.EditorClosed(this);
             DisposeCore();
+        }
+
+        /// <summary>An empty text box bound to a text property gives null, so opening and leaving an empty field changes nothing.</summary>
+        private static void TreatEmptyTextAsNull(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                foreach (Binding binding in control.DataBindings)
+                {
+                    PropertyDescriptor property = binding.BindingManagerBase == null ? null
+                        : binding.BindingManagerBase.GetItemProperties().Find(binding.BindingMemberInfo.BindingField, true);
+                    if (property == null || property.PropertyType != typeof(string)) continue;
+                    binding.Parse += (s, e) => { if (e.Value as string == string.Empty) e.Value = null; };
+                }
+                TreatEmptyTextAsNull(control);
+            }
         }
 
         /// <summary>Shows the bound object's values again in every bound control.</summary>
