@@ -104,7 +104,7 @@ namespace BrariVan.Application.Framework.WinForms
     public class BrariVanSearchToolStripPanel : BrariVanToolStripPanel
     {
         private readonly BrariVanToolStrip _toolStrip = new BrariVanToolStrip { Text = "Search Toolbar" };
-        private readonly ToolStripTextBox _searchBox = new ToolStripTextBox { Name = "searchToolStripTextBox", AutoSize = false, Size = new Size(180, 23) };
+        private readonly ToolStripTextBox _searchBox = new SearchTextBox { Name = "searchToolStripTextBox" };
 
         public BrariVanSearchToolStripPanel(string settingsKey)
         {
@@ -118,6 +118,18 @@ namespace BrariVan.Application.Framework.WinForms
         public EntitySearchItem SelectedEntitySearchItem { get; set; }
         public override BrariVanToolStrip ToolStrip { get { return _toolStrip; } }
         public ToolStripTextBox SearchBox { get { return _searchBox; } }
+
+        /// <summary>A text box of fixed width that fills its place on the strip (Mono sizes a plain one to nothing).</summary>
+        private sealed class SearchTextBox : ToolStripTextBox
+        {
+            public override Size GetPreferredSize(Size constrainingSize) { return new Size(180, 22); }
+
+            protected override void OnBoundsChanged()
+            {
+                base.OnBoundsChanged();
+                Control.Bounds = Bounds;
+            }
+        }
 
         public ModuleSearchDialog OpenSearch()
         {
