@@ -59,6 +59,18 @@ namespace BrariVan.Library.Tests
             ClientFixture.EditorMenuItem(editor, "saveMenuItem").PerformClick();
         }
 
+        private bool Enabled(string key)
+        {
+            return _client.Ui(() => _client.MenuItem(key.Split('.')[0], key).Enabled);
+        }
+
+        /// <summary>Selects the named row alone; true when both Check Out and Delete are enabled for it.</summary>
+        private bool CheckOutAndDeleteEnabled(string name)
+        {
+            _client.Select(name);
+            return Enabled("Edit.CheckOutLibraryItem") && Enabled("Edit.DeleteLibraryItem");
+        }
+
         [Fact]
         public void BrowseListsViewRowsWithHiddenFieldsHiddenAndTheModuleMenus()
         {
@@ -81,29 +93,27 @@ namespace BrariVan.Library.Tests
         [Fact]
         public void CommandsFollowTheSelectionAndTheUsersRights()
         {
-            Func<string, bool> enabled = key => _client.Ui(() => _client.MenuItem(key.Split('.')[0], key).Enabled);
-
             _client.Select();
-            Assert.False(enabled("File.OpenLibraryItem"));
-            Assert.False(enabled("Edit.DeleteLibraryItem"));
-            Assert.False(enabled("Edit.CheckOutLibraryItem"));
+            Assert.False(Enabled("File.OpenLibraryItem"));
+            Assert.False(Enabled("Edit.DeleteLibraryItem"));
+            Assert.False(Enabled("Edit.CheckOutLibraryItem"));
 
             _client.Select(Available);
-            Assert.True(enabled("File.OpenLibraryItem"));
-            Assert.True(enabled("Edit.DeleteLibraryItem"));
-            Assert.True(enabled("Edit.CheckOutLibraryItem"));
-            Assert.False(enabled("Edit.CheckInLibraryItem"));
+            Assert.True(Enabled("File.OpenLibraryItem"));
+            Assert.True(Enabled("Edit.DeleteLibraryItem"));
+            Assert.True(Enabled("Edit.CheckOutLibraryItem"));
+            Assert.False(Enabled("Edit.CheckInLibraryItem"));
 
             _client.Select(Out);
-            Assert.False(enabled("Edit.DeleteLibraryItem"));
-            Assert.False(enabled("Edit.CheckOutLibraryItem"));
-            Assert.True(enabled("Edit.CheckInLibraryItem"));
+            Assert.False(Enabled("Edit.DeleteLibraryItem"));
+            Assert.False(Enabled("Edit.CheckOutLibraryItem"));
+            Assert.True(Enabled("Edit.CheckInLibraryItem"));
 
             _client.Select(Available, Out, Overdue);
-            Assert.True(enabled("File.OpenLibraryItem"));
-            Assert.True(enabled("Edit.DeleteLibraryItem"));
-            Assert.True(enabled("Edit.CheckInLibraryItem"));
-            Assert.False(enabled("Edit.CheckOutLibraryItem"));
+            Assert.True(Enabled("File.OpenLibraryItem"));
+            Assert.True(Enabled("Edit.DeleteLibraryItem"));
+            Assert.True(Enabled("Edit.CheckInLibraryItem"));
+            Assert.False(Enabled("Edit.CheckOutLibraryItem"));
 
             _client.Select(Available);
             _client.Ui(() =>
@@ -125,7 +135,7 @@ namespace BrariVan.Library.Tests
         }
 
         [Fact]
-        public void NewItemSavedTwiceGivesOneUpdatedRow()
+        public void NewItemSavedTwiceGivesOneUpdatedRowOpenToCheckOutAndDelete()
         {
             _client.Ui(() =>
             {
@@ -137,10 +147,12 @@ namespace BrariVan.Library.Tests
                 Assert.NotNull(GridRow("Tripod"));
 
                 ClientFixture.Type(ClientFixture.Find<Control>(editor, "serialNumberTextBox"), "TR-1");
-                Save(editor);
+                ClientFixture.EditorMenuItem(editor, "saveAndClose").PerformClick();
                 Assert.Equal(1, Count("SELECT count(*) FROM vLibraryBrowse WHERE \"ITEM\" = 'Tripod'"));
                 Assert.Equal("TR-1", GridRow("Tripod")["SERIAL_NUMBER"]);
                 Assert.Empty(_client.Dialogs);
+                Assert.Empty(TDE.OpenedEditors);
+                Assert.True(CheckOutAndDeleteEnabled("Tripod"));
             });
         }
 
@@ -172,6 +184,11 @@ namespace BrariVan.Library.Tests
                 Assert.Contains(_client.Dialogs, d => d.Contains("tech") && d.Contains(Available));
                 Assert.False(ClientFixture.EditorMenuItem(editor, "saveMenuItem").Enabled);
                 editor.Close();
+                ToolStripMenuItem view = _client.MenuItem("View");
+                view.ShowDropDown();
+                view.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Refresh").PerformClick();
+                view.HideDropDown();
+                Assert.False(CheckOutAndDeleteEnabled(Available));
             });
             Assert.Equal("tech", ClientFixture.Sql("SELECT locked_by FROM \"Library\" WHERE item = @p0", Available));
         }
@@ -200,18 +217,28 @@ namespace BrariVan.Library.Tests
             });
             Assert.Equal("Lamp replaced", ClientFixture.Sql("SELECT comments FROM \"Library\" WHERE item = @p0", Available));
             Assert.Null(ClientFixture.Sql("SELECT locked_by FROM \"Library\" WHERE item = @p0", Available));
+            Assert.True(CheckOutAndDeleteEnabled(Available));
         }
 
         [Fact]
         public void DeleteClosesTheEditorRemovesDeletedRowsAndReportsItemsOnLoan()
         {
-            _client.Ui(() => OpenEditor(Available));
-            _client.Select(Available, Out);
+            _client.Ui(() =>
+            {
+                LibraryItemDetailWindow editor = OpenEditor(Available);
+                ClientFixture.Type(ClientFixture.Find<Control>(editor, "serialNumberTextBox"), "PJ-2002");
+                Save(editor);
+            });
+            _client.Select(Available);
             _client.Ui(() => _client.MenuItem("Edit", "Edit.DeleteLibraryItem").PerformClick());
 
             Assert.Empty(TDE.OpenedEditors);
             Assert.Equal(0, Count("SELECT count(*) FROM \"Library\" WHERE item = @p0", Available));
             Assert.Null(_client.Ui(() => GridRow(Available)));
+
+            _client.Select("Laptop 14\"", Out);
+            _client.Ui(() => _client.MenuItem("Edit", "Edit.DeleteLibraryItem").PerformClick());
+            Assert.Null(_client.Ui(() => GridRow("Laptop 14\"")));
             Assert.Equal(1, Count("SELECT count(*) FROM \"Library\" WHERE item = @p0 AND locked_by IS NULL", Out));
             Assert.NotNull(_client.Ui(() => GridRow(Out)));
             Assert.Contains(Out, _client.Dialogs.Last());

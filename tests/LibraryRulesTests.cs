@@ -68,6 +68,7 @@ namespace BrariVan.Library.Tests
             Assert.True(permission.CanBeModified);
             Assert.False(permission.CanBeDeleted);
 
+            ClientFixture.Sql("UPDATE \"Library\" SET due_date = @p0 WHERE item = 'Digital Camera'", DateTime.Today.AddDays(-1));
             ResourceAllocation camera = InSession("admin", (l, s) => l.GetResourceAllocation(s, ClientFixture.IdOf("Digital Camera")));
             Assert.Equal(ResourceAllocationStatus.Overdue, camera.Status);
             Assert.Throws<KeyNotFoundException>(() => InSession("admin", (l, s) => l.GetResourceAllocation(s, 999)));
@@ -82,7 +83,7 @@ namespace BrariVan.Library.Tests
                 ResourceAllocation item = l.GetResourceAllocation(s, id);
                 l.CheckOut(item);
                 item.AllocatedToId = 2;
-                item.DueDate = DateTime.Today.AddDays(3);
+                item.DueDate = DateTime.Today;
                 l.PersistResourceAllocation(s, item);
                 return 0;
             });

@@ -44,7 +44,8 @@ CREATE TABLE IF NOT EXISTS "LibHist" (
 
 CREATE INDEX IF NOT EXISTS "LibHist_LIB_ID" ON "LibHist" (LIB_ID);
 
--- The explorer's rows. Overdue (3) = Out past the due date. Any lock counts against modify and delete.
+-- The explorer's rows. Overdue (3) = Out with a due date before today. Only a lock held by another user
+-- than the reader (the session setting brarivan.user_name) counts against modify and delete.
 DROP VIEW IF EXISTS vLibraryBrowse;
 CREATE VIEW vLibraryBrowse AS
 SELECT l.LIB_ID                                   AS "LIB_ID",
@@ -57,11 +58,12 @@ SELECT l.LIB_ID                                   AS "LIB_ID",
        u.phone_ext                                AS "PHONE_EXT",
        l.CHECK_OUT_DATE                           AS "CHECK_OUT_DATE",
        l.DUE_DATE                                 AS "DUE_DATE",
-       (l.STATUS_ID = 1 AND l.LOCKED_BY IS NULL)  AS "PermitDelete",
-       (l.LOCKED_BY IS NULL)                      AS "PermitModify",
+       (l.STATUS_ID = 1 AND l.FREE_FOR_READER)    AS "PermitDelete",
+       l.FREE_FOR_READER                          AS "PermitModify",
        l.LOCKED_BY                                AS "SessionId"
 FROM (SELECT i.*,
-             CASE WHEN i.STATUS_ID = 2 AND i.DUE_DATE < LOCALTIMESTAMP THEN 3 ELSE i.STATUS_ID END AS COMPUTED_STATUS_ID
+             CASE WHEN i.STATUS_ID = 2 AND i.DUE_DATE < CURRENT_DATE THEN 3 ELSE i.STATUS_ID END AS COMPUTED_STATUS_ID,
+             (i.LOCKED_BY IS NULL OR i.LOCKED_BY IS NOT DISTINCT FROM current_setting('brarivan.user_name', true)) AS FREE_FOR_READER
       FROM "Library" i) l
 JOIN "LibraryStatus" s ON s.STATUS_ID = l.COMPUTED_STATUS_ID
 LEFT JOIN users u ON u.user_id = l.ALLOCATED_TO;

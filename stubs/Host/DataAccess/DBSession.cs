@@ -1,7 +1,8 @@
 // Stand-in for the host's data session (BrariVan.Core.DataAccess.DBSession): one connection, an optional
 // transaction and a small unit of work (tracked entities with their writers, queued work), handing on to
 // PostgreSQL through Npgsql 6.0.11. The connection string comes from the environment variable BRARIVAN_DB,
-// else the appSetting "BrariVanDb" of the host exe's config, else the local development default.
+// else the appSetting "BrariVanDb" of the host exe's config, else the local development default. Each
+// connection carries the user's name as the setting brarivan.user_name, which the Library's view reads.
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -76,7 +77,8 @@ namespace BrariVan.Core.DataAccess
         }
 
         /// <summary>
-        /// Opens the connection (if not open yet) and returns this session.
+        /// Opens the connection (if not open yet), names the session's user to the database server
+        /// (setting brarivan.user_name) and returns this session.
         /// </summary>
         public DBSession Connect()
         {
@@ -85,6 +87,7 @@ namespace BrariVan.Core.DataAccess
                 var connection = new NpgsqlConnection(ConnectionString);
                 connection.Open();
                 _connection = connection;
+                Scalar("SELECT set_config('brarivan.user_name', @p0, false)", _credentials == null ? null : _credentials.UserName);
             }
             return this;
         }
