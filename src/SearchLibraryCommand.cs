@@ -86,9 +86,9 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 						SearchEventHandler searchEventHandler = new SearchEventHandler(searchHandler);
 						searchHandler.Search();
 						Form parentForm = sender as Form;
-						// The wait dialog is expected to stay until the search finishes or the
-						// user cancels.
+						// The wait dialog stays until the search finishes or the user cancels.
 						SearchWaitDialog waitDlg = new SearchWaitDialog(parentForm, searchEventHandler);
+						waitDlg.ShowDialog(parentForm);
 						if (waitDlg.DialogCanceled && !searchEventHandler.IsCompleted)
 						{
 							searchHandler.AbortSearch();

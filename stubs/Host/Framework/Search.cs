@@ -79,12 +79,11 @@ namespace BrariVan.Application.Framework.WinForms
         }
     }
 
-    /// <summary>Waits for a running search; Cancel stops waiting.</summary>
+    /// <summary>Shown by its caller, waits for a running search and closes when it completes (at once when it already has); Cancel stops waiting.</summary>
     public class SearchWaitDialog : Form
     {
         public SearchWaitDialog(Form parent, SearchEventHandler searchEventHandler)
         {
-            if (searchEventHandler.IsCompleted) return;
             Text = "Searching...";
             Size = new Size(260, 110);
             var cancel = new Button { Text = "Cancel", Dock = DockStyle.Bottom };
@@ -92,9 +91,8 @@ namespace BrariVan.Application.Framework.WinForms
             Controls.Add(cancel);
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) => { if (searchEventHandler.IsCompleted) Close(); };
-            timer.Start();
-            ShowDialog(parent);
-            timer.Dispose();
+            Load += (s, e) => { if (searchEventHandler.IsCompleted) Close(); else timer.Start(); };
+            FormClosed += (s, e) => timer.Dispose();
         }
 
         public bool DialogCanceled { get; private set; }
