@@ -257,6 +257,10 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
                 }
                 throw;
             }
+            finally
+            {
+                dbSession.Close();
+            }
         }
 
         /// <summary>
