@@ -40,6 +40,13 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            // Disposed by its parent or through IDisposable, the panel still leaves the explorer's
+            // commands and clicks first: Dispose() lets go of the explorer and comes back here.
+            if (disposing && _libraryExplorer != null)
+            {
+                Dispose();
+                return;
+            }
             // components stays null unless the designer adds a component to it, so the null check
             // is required before disposing it.
             if (disposing && (components != null))

@@ -135,6 +135,20 @@ namespace BrariVan.Library.Tests
         }
 
         [Fact]
+        public void StandardToolStripPanelDisposedAsAControlLeavesTheExplorersCommands()
+        {
+            _client.Ui(() =>
+            {
+                Type type = typeof(LibraryExplorer).Assembly.GetType(typeof(LibraryExplorer).Namespace + ".LibraryExplorerStandardToolStripPanel");
+                var panel = (BrariVanToolStripPanel)Activator.CreateInstance(type, _client.Explorer);
+                ToolStripItem open = panel.ToolStrip.Items["openToolStripButton"];
+                ((IDisposable)panel).Dispose();
+                _client.Select(Available);
+                Assert.False(open.Enabled);
+            });
+        }
+
+        [Fact]
         public void NewItemSavedTwiceGivesOneUpdatedRowOpenToCheckOutAndDelete()
         {
             _client.Ui(() =>
