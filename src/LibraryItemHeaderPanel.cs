@@ -94,13 +94,17 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
         #region Eventing
 
         /// <summary>
-        /// Replaces the raw enum with its localized caption. A status missing from the map throws
-        /// KeyNotFoundException, so any new status value needs an entry in the constructor.
+        /// Replaces the raw enum with its localized caption; no status (a cleared header) is left
+        /// as it is. A status missing from the map throws KeyNotFoundException, so any new status
+        /// value needs an entry in the constructor.
         /// </summary>
         internal void LibraryItemHeaderPanel_Format(object sender, ConvertEventArgs e)
         {
-            ResourceAllocationStatus rAS = (ResourceAllocationStatus)e.Value;
-            e.Value = _statusDisplayValues[rAS];
+            if (e.Value is ResourceAllocationStatus)
+            {
+                ResourceAllocationStatus rAS = (ResourceAllocationStatus)e.Value;
+                e.Value = _statusDisplayValues[rAS];
+            }
         }
 
         private void libraryItemNameButtonEdit_ButtonClick(object sender, EventArgs e)
@@ -146,6 +150,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
                         //New product selected. Populate this object's UI with the default data.
                         _resource.Name = product.SummaryInfo.Name;
                     }
+                    productListDialog.Dispose();
                 }
 
             }
