@@ -208,12 +208,14 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
                                 // in editors afterwards.
                                 checkedOutResourceAllocations.Add(resourceAllocation);
                             }
-                            else if (!string.IsNullOrEmpty(resourceAllocation.Name))
+                            else
                             {
-                                failedItems.AppendLine(resourceAllocation.Name);
-                                // Only non-Available items that have a name are unlocked here;
-                                // unnamed ones and the items rejected above keep the lock taken
-                                // when they were fetched.
+                                // Only non-Available items that have a name are listed; every one
+                                // of them gives back the lock taken when it was fetched.
+                                if (!string.IsNullOrEmpty(resourceAllocation.Name))
+                                {
+                                    failedItems.AppendLine(resourceAllocation.Name);
+                                }
                                 LibraryAddIn.Instance.LibraryModule.Service.UnlockResourceAllocation(dbSession, resourceAllocation);
                             }
                         }

@@ -36,7 +36,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 
         /// <summary>
         /// Hides Component.Dispose rather than overriding it, so it runs only when called through
-        /// this type; it drops the allocation and disposes the grid.
+        /// this type; it drops the allocation, disposes the grid, then the panel itself.
         /// </summary>
         public void Dispose()
         {
@@ -46,6 +46,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
                 _brariVanGrid1.Dispose();
                 _brariVanGrid1 = null;
             }
+            base.Dispose();
         }
 
         #endregion 

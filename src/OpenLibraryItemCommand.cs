@@ -150,7 +150,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 				{
 					// Any failure stops the remaining items. Editors that were already opened stay
 					// open.
-					throw new ApplicationErrorException(error, CommandErrorCode.InvalidPropertyValue, base.Data);
+					throw new ApplicationErrorException(error, LibraryModuleErrorCode.OpeningLibraryItemError);
 				}
 			}
 #endregion
