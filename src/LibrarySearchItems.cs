@@ -15,11 +15,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 {
 	public static class LibrarySearchItems
 	{
-		#region PAT-321
-
 		private const int LibraryItemsSearchDisplayNameMetadataId = 3335;
-
-		#endregion PAT-321
 
 		#region Fields
 		private static EntitySearchItem _librarySearchItem;

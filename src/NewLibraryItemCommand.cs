@@ -55,7 +55,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 
 		protected override void ExecuteCore(object sender, CommandExecutionEventArgs args)
 		{
-#region PAT-305.6
 			// The wait cursor covers the building of the editor window started by Activate.
 			using (new WaitCursor())
 			{
@@ -63,7 +62,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 				LibraryItemEntity entity = new LibraryItemEntity(resourceAllocation, EditableObjectChangeType.New);
 				entity.Activate();
 			}
-#endregion
 		}
 	}
 }

@@ -16,8 +16,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 	[CommandHandler("OpenLibraryItem")]
 	public class OpenLibraryItemCommand : LibraryItemCommand
 	{
-		#region PAT-301
-
 		private const int _WarnOnEditingManyRowsMessageMetadataId = 798;
 		private const int _WarnOnEditingManyRowsMessageTitleMetadataId = 797;
 		/// <summary>
@@ -25,8 +23,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 		/// are opened.
 		/// </summary>
 		private const int _WarnOnEditingManyRowsThreshold = 5;
-
-		#endregion PAT-301
 
 		public OpenLibraryItemCommand(ApplicationModule module)
 			: base(module)
@@ -74,8 +70,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 
 		protected override void ExecuteCore(object sender, CommandExecutionEventArgs args)
 		{
-			#region PAT-301
-
 			DialogResult dialogResult;
 			if (this.SelectedEntitiesIds.Count > _WarnOnEditingManyRowsThreshold)
 			{
@@ -92,9 +86,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 				}
 			}
 
-			#endregion PAT-301
-
-#region PAT-305.6
 			using (new WaitCursor())
 			{
 				// If this command is executed when the Browse Library form
@@ -153,7 +144,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 					throw new ApplicationErrorException(error, LibraryModuleErrorCode.OpeningLibraryItemError);
 				}
 			}
-#endregion
 		}
 	}
 }
