@@ -111,25 +111,25 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             // The New command is looked up through the console-specific menu key that
             // LibraryModule.AddCommonMenuItems registers, so that method must have run for this
             // console first.
-            ApplicationCommand newFolderCommand = Module.MenuItemsCommands[commandKey];
-            newFolderCommand.ApplicationWindow = this;
-            CommandObserver fileCommandObserver = new CommandObserver(newFolderCommand);
-            this.ExplorerCommands.Add(newFolderCommand);
-            this.ExplorerCommandObservers.Add("NewLibraryItem", fileCommandObserver);
+            ApplicationCommand newLibraryItemCommand = Module.MenuItemsCommands[commandKey];
+            newLibraryItemCommand.ApplicationWindow = this;
+            CommandObserver newLibraryItemObserver = new CommandObserver(newLibraryItemCommand);
+            this.ExplorerCommands.Add(newLibraryItemCommand);
+            this.ExplorerCommandObservers.Add("NewLibraryItem", newLibraryItemObserver);
 
             // Setup toolbar.
-            ApplicationCommand openLibItem = Module.Commands["OpenLibraryItem"];
-            openLibItem.ApplicationWindow = this;
-            CommandObserver deleteObserver = new CommandObserver(openLibItem);
-            this.ExplorerCommands.Add(openLibItem);
-            this.ExplorerCommandObservers.Add("OpenLibraryItem", deleteObserver);
+            ApplicationCommand openLibraryItem = Module.Commands["OpenLibraryItem"];
+            openLibraryItem.ApplicationWindow = this;
+            CommandObserver openLibraryItemObserver = new CommandObserver(openLibraryItem);
+            this.ExplorerCommands.Add(openLibraryItem);
+            this.ExplorerCommandObservers.Add("OpenLibraryItem", openLibraryItemObserver);
 
             // Setup toolbar.
-            ApplicationCommand deletelibraryitem = Module.Commands["DeleteLibraryItem"];
-            deletelibraryitem.ApplicationWindow = this;
-            CommandObserver deletelibraryitemObserver = new CommandObserver(deletelibraryitem);
-            this.ExplorerCommands.Add(deletelibraryitem);
-            this.ExplorerCommandObservers.Add("DeleteLibraryItem", deletelibraryitemObserver);
+            ApplicationCommand deleteLibraryItem = Module.Commands["DeleteLibraryItem"];
+            deleteLibraryItem.ApplicationWindow = this;
+            CommandObserver deleteLibraryItemObserver = new CommandObserver(deleteLibraryItem);
+            this.ExplorerCommands.Add(deleteLibraryItem);
+            this.ExplorerCommandObservers.Add("DeleteLibraryItem", deleteLibraryItemObserver);
 
             // Setup toolbar.
             ApplicationCommand checkOutLibraryItem = Module.Commands["CheckOutLibraryItem"];
@@ -155,11 +155,11 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             // Print Report is owned by the reporting module of the administration add-in, which
             // therefore must be loaded; the cast fails if the command under that name is not a
             // ReportingCommand.
-            ReportingCommand cmd = (ReportingCommand)AdministrationAddIn.Instance.ReportingModule.Commands["SelectReport"];
-            cmd.ApplicationWindow = this;
-            CommandObserver modifyCommandObserver = new CommandObserver(cmd);
-            this.ExplorerCommands.Add(cmd);
-            this.ExplorerCommandObservers.Add("SelectReport", modifyCommandObserver);
+            ReportingCommand selectReportCommand = (ReportingCommand)AdministrationAddIn.Instance.ReportingModule.Commands["SelectReport"];
+            selectReportCommand.ApplicationWindow = this;
+            CommandObserver selectReportCommandObserver = new CommandObserver(selectReportCommand);
+            this.ExplorerCommands.Add(selectReportCommand);
+            this.ExplorerCommandObservers.Add("SelectReport", selectReportCommandObserver);
         }
 
         /// <summary>

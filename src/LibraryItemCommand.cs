@@ -306,7 +306,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
         /// <summary>
         /// Gets item name from a grid using the Library Item's ID.
         /// </summary>
-        protected string GetItemNameFormGridByLibraryItemId(int resourceAllocationId, BrariVanDataRow[] datarows)
+        protected string GetItemNameFromGridByLibraryItemId(int resourceAllocationId, BrariVanDataRow[] datarows)
         {
             foreach (var item in datarows)
             {

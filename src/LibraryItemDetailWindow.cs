@@ -88,12 +88,12 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 
             bool modifyAccess = TDE.Security.IsAuthorizedForExecution(LibrarySecurableOperations.Modify);
 
-            bool multiassetModifyUpdateAllowed = LibraryItemCommand.IsAuthorizedToModifyLibraryItem(_resource);
+            bool libraryItemModifyAllowed = LibraryItemCommand.IsAuthorizedToModifyLibraryItem(_resource);
 
             // An existing item is editable only when all three hold: the user has Modify rights,
             // the per-item check passes, and this window holds the lock (WasLocked). If any one
             // fails, the whole window is read-only.
-            ReadOnly = !modifyAccess || !multiassetModifyUpdateAllowed || !_resource.WasLocked;
+            ReadOnly = !modifyAccess || !libraryItemModifyAllowed || !_resource.WasLocked;
 
             // Read-only does not always mean someone else holds the lock. The dialog is shown only
             // when LockedBy names a holder, so a missing right alone opens the window silently.

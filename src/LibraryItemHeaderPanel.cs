@@ -102,8 +102,8 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
         {
             if (e.Value is ResourceAllocationStatus)
             {
-                ResourceAllocationStatus rAS = (ResourceAllocationStatus)e.Value;
-                e.Value = _statusDisplayValues[rAS];
+                ResourceAllocationStatus status = (ResourceAllocationStatus)e.Value;
+                e.Value = _statusDisplayValues[status];
             }
         }
 

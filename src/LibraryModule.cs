@@ -119,20 +119,20 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 
             MenuBarItem fileMenu = mainMenu["File"];
             MenuBarItem newMenu = fileMenu["File.New"];
-            MenuBarItem itemsItem = newMenu.Add(
+            MenuBarItem newLibraryItemMenuItem = newMenu.Add(
                 "File.NewLibraryItem",
                 3330,
                 Resources.libraryitem
                 );
-            itemsItem.Click += new
+            newLibraryItemMenuItem.Click += new
                 EventHandler<ItemEventArgs>(
                 this.LibraryMenu_NewLibraryItemClicked
             );
-            itemsItem.ShortcutKeys = Keys.N | Keys.Control;
+            newLibraryItemMenuItem.ShortcutKeys = Keys.N | Keys.Control;
 
             ApplicationCommand newLibraryItemCommand = Commands["NewLibraryItem"];
             CommandObserver cmdObserver = new CommandObserver(newLibraryItemCommand);
-            cmdObserver.Add(itemsItem.CommandObserver);
+            cmdObserver.Add(newLibraryItemMenuItem.CommandObserver);
             string commandKey = this.FormatMenuCommandKey(commandBars.ConsoleIdentifier, "NewLibraryItem");
             MenuItemsCommands.Add(commandKey, newLibraryItemCommand);
             MenuItemsCommandObservers.Add(commandKey, cmdObserver);
