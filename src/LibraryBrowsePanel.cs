@@ -118,14 +118,14 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             brariVanForm.ApplyMetadata(newLibraryItemToolStripMenuItem, 520);
             // Each number is the metadata id passed to the form for that menu item, so each item
             // must stay paired with its own id.
-            brariVanForm.ApplyMetadata(openLibraryItemToolStripMenuItem, 1882);
-            brariVanForm.ApplyMetadata(printToolStripMenuItem, 3852);
+            brariVanForm.ApplyMetadata(openLibraryItemToolStripMenuItem, LibraryMenuBarKeys.OpenLibraryItemId);
+            brariVanForm.ApplyMetadata(printToolStripMenuItem, LibraryMenuBarKeys.PrintReportId);
             brariVanForm.ApplyMetadata(
-                deleteLibraryItemToolStripMenuItem, 526);
+                deleteLibraryItemToolStripMenuItem, LibraryMenuBarKeys.DeleteLibraryItemId);
             brariVanForm.ApplyMetadata(
-                checkOutLibraryItemToolStripMenuItem, 3331);
+                checkOutLibraryItemToolStripMenuItem, LibraryMenuBarKeys.CheckOutLibraryItemId);
             brariVanForm.ApplyMetadata(
-                checkInLibraryItemToolStripMenuItem, 3332);
+                checkInLibraryItemToolStripMenuItem, LibraryMenuBarKeys.CheckInLibraryItemId);
         }
 
         /// <summary>

@@ -218,21 +218,18 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 
             // Metadata ids are passed to RegisterMenuItem alongside each key and stay tied to that
             // menu item.
-            int openWorkOrderMenuItemMetadataId = 1882;
             string openLibItemKey = "File.OpenLibraryItem";
             // Menu positions 1, 2 and 3 keep Open, the separator and Print Report in this order
             // within the File menu.
             if (doAdd)
             {
-                RegisterMenuItem(fileMenu, openLibItemKey, openWorkOrderMenuItemMetadataId, Resources.Open_16x16, "OpenLibraryItem", new EventHandler<ItemEventArgs>(this.OnOpenLibraryItem), Keys.O | Keys.Control, 1);
+                RegisterMenuItem(fileMenu, openLibItemKey, LibraryMenuBarKeys.OpenLibraryItemId, Resources.Open_16x16, "OpenLibraryItem", new EventHandler<ItemEventArgs>(this.OnOpenLibraryItem), Keys.O | Keys.Control, 1);
                 
                 //Separator.
                 fileMenu.AddSeparator("OpenPrintSeparator", 2);
 
-                int printMenuItemMetadataId = 3852;
                 commandKey = "File.PrintReport";
-                int index = 3;
-                RegisterMenuItem(fileMenu, commandKey, printMenuItemMetadataId, Resources.library_print, "SelectReport", new EventHandler<ItemEventArgs>(this.OnSelectReport), Keys.None, index);
+                RegisterMenuItem(fileMenu, commandKey, LibraryMenuBarKeys.PrintReportId, Resources.library_print, "SelectReport", new EventHandler<ItemEventArgs>(this.OnSelectReport), Keys.None, 3);
             }
             else
             {
@@ -261,26 +258,23 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             string commandKey;
             string metaDataKey;
 
-            int deleteLibraryItemMenuItemMetadataId = 526;
             // Positions 1 to 4 put Delete first, then a separator, then Check Out and Check In.
             if (doAdd)
             {
                 commandKey = "Edit.DeleteLibraryItem";
                 metaDataKey = "DeleteLibraryItem";
-                RegisterMenuItem(editMenu, commandKey, deleteLibraryItemMenuItemMetadataId, Resources.library_delete, metaDataKey, (EventHandler<ItemEventArgs>)this.OnDeleteLibraryItem, Keys.Delete, 1);
+                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.DeleteLibraryItemId, Resources.library_delete, metaDataKey, (EventHandler<ItemEventArgs>)this.OnDeleteLibraryItem, Keys.Delete, 1);
 
                 //Separator.
                 editMenu.AddSeparator("DeleteWorkOrderSeparator", 2);
 
-                int checkOutMenuItemMetadataId = 3331;
                 commandKey = "Edit.CheckOutLibraryItem";
                 metaDataKey = "CheckOutLibraryItem";
-                RegisterMenuItem(editMenu, commandKey, checkOutMenuItemMetadataId, Resources.checkout, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckOutLibraryItem, Keys.O | Keys.Shift | Keys.Control, 3);
+                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.CheckOutLibraryItemId, Resources.checkout, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckOutLibraryItem, Keys.O | Keys.Shift | Keys.Control, 3);
 
-                int checkInMenuItemMetadataId = 3332;
                 commandKey = "Edit.CheckInLibraryItem";
                 metaDataKey = "CheckInLibraryItem";
-                RegisterMenuItem(editMenu, commandKey, checkInMenuItemMetadataId, Resources.checkin, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckInLibraryItem, Keys.I | Keys.Shift | Keys.Control, 4);
+                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.CheckInLibraryItemId, Resources.checkin, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckInLibraryItem, Keys.I | Keys.Shift | Keys.Control, 4);
             }
             else
             {
@@ -364,11 +358,10 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             {
                 toolsMenu.AddSeparator("SearchSeparator");
                 string commandKey = "Tools.Search";
-                int searchMetadataId = 536;
                 string searchCommandName = "SearchLibrary";
                 // Index -1 is passed as the position, unlike the fixed positions used for the File
                 // and Edit menus.
-                RegisterMenuItem(toolsMenu, commandKey, searchMetadataId, Resources.search_16x16, searchCommandName, new EventHandler<ItemEventArgs>(LibraryMenu_SearchLibraryClicked), Keys.F | Keys.Shift | Keys.Control, -1);
+                RegisterMenuItem(toolsMenu, commandKey, LibraryMenuBarKeys.SearchLibraryId, Resources.search_16x16, searchCommandName, new EventHandler<ItemEventArgs>(LibraryMenu_SearchLibraryClicked), Keys.F | Keys.Shift | Keys.Control, -1);
             }
             else
             {

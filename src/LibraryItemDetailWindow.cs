@@ -313,8 +313,8 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             fileMenuItem.SetMetadataId(saveMenuItem, 549);
             fileMenuItem.SetMetadataId(saveAndClose, 550);
             fileMenuItem.SetMetadataId(newMenuItem, 520);
-            newMenuItem.SetMetadataId(newLibraryItemMenuItem, 3330);
-            fileMenuItem.SetMetadataId(deleteMenuItem, 526);
+            newMenuItem.SetMetadataId(newLibraryItemMenuItem, LibraryMenuBarKeys.NewLibraryItemId);
+            fileMenuItem.SetMetadataId(deleteMenuItem, LibraryMenuBarKeys.DeleteLibraryItemId);
             fileMenuItem.SetMetadataId(closeMenuItem, 524);
 
             SetMetadataId(viewMenuItem, 515);
@@ -322,8 +322,8 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             viewMenuItem.SetMetadataId(tabsMenuItem,4735);
 
             SetMetadataId(actionMenuItem, 519);
-            actionMenuItem.SetMetadataId(checkInMenuItem, 3332);
-            actionMenuItem.SetMetadataId(checkOutMenuItem, 3331);
+            actionMenuItem.SetMetadataId(checkInMenuItem, LibraryMenuBarKeys.CheckInLibraryItemId);
+            actionMenuItem.SetMetadataId(checkOutMenuItem, LibraryMenuBarKeys.CheckOutLibraryItemId);
 
             SetMetadataId(helpMenuItem, 518);
             helpMenuItem.SetMetadataId(brarivanHelpMenuItem, 547);

@@ -121,7 +121,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             MenuBarItem newMenu = fileMenu["File.New"];
             MenuBarItem newLibraryItemMenuItem = newMenu.Add(
                 "File.NewLibraryItem",
-                3330,
+                LibraryMenuBarKeys.NewLibraryItemId,
                 Resources.libraryitem
                 );
             newLibraryItemMenuItem.Click += new
