@@ -142,12 +142,9 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
                 if (selectedRow != null)
                 {
                     // The cast assumes LIB_ID is never DBNull and is boxed as an int; any other
-                    // type throws InvalidCastException instead of returning 0.
-                    int id = (int) selectedRow["LIB_ID"];
-
-                    // The id is returned as read, without checking that it refers to an existing
-                    // item.
-                    return id;
+                    // type throws InvalidCastException instead of returning 0. The id is returned
+                    // as read, without checking that it refers to an existing item.
+                    return (int) selectedRow["LIB_ID"];
                 }
                 // Zero stands for "no row selected", so callers cannot tell it from a row whose
                 // LIB_ID is zero.

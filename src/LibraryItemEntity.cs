@@ -14,9 +14,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
 		protected override IEditor CreateEditorCore()
 		{
 			ResourceAllocation resourceAllocation = (ResourceAllocation)this.BomObject;
-			IEditor editor = new LibraryItemDetailWindow(resourceAllocation, ChangeType);
-
-			return editor;
+			return new LibraryItemDetailWindow(resourceAllocation, ChangeType);
 		}
 
 		#endregion

@@ -140,7 +140,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
                     {
                         // Only failures while opening the listing are reported as
                         // OpenMasterItemListing; the outer handler then wraps this again.
-                        throw new ApplicationErrorException(ex, (ErrorCode)InventoryModuleErrorCode.OpenMasterItemListing);
+                        throw new ApplicationErrorException(ex, InventoryModuleErrorCode.OpenMasterItemListing);
                     }
                     // Writes to _resource, so a ResourceAllocation must already be assigned before
                     // the button is clicked.
@@ -158,7 +158,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             {
                 // Every failure, including the inner wrapped one, reaches the caller as
                 // NewTrackedItem.
-                throw new ApplicationErrorException(ex, (ErrorCode)InventoryModuleErrorCode.NewTrackedItem);
+                throw new ApplicationErrorException(ex, InventoryModuleErrorCode.NewTrackedItem);
             }
         }
 

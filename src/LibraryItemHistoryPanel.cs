@@ -60,7 +60,6 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
         protected override void BindPanelToData()
         {
             base.BindPanelToData();
-            ViewDefinition oVD = new ViewDefinition();
             // Shows the name of the borrower as a string column named UserName, taken from
             // AllocatedToInformation.Name; the source object itself is hidden below.
             _brariVanGrid1.ViewDefinitions[0].UnboundFields.Add(new UnboundFieldObject("UserName", DevExpress.Data.UnboundColumnType.String, "AllocatedToInformation.Name"));

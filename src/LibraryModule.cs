@@ -168,8 +168,7 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             if (!IsVisible)
                 return null;
 
-            LibraryExplorer explorer = new LibraryExplorer(this, commandBars);
-            return explorer;
+            return new LibraryExplorer(this, commandBars);
         }
         public override NavigationBarItem CreateNavigationBarItem()
         {
