@@ -263,35 +263,35 @@ namespace BrariVan.Application.TechnicianClient.AddIn.Library
             {
                 commandKey = "Edit.DeleteLibraryItem";
                 metaDataKey = "DeleteLibraryItem";
-                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.DeleteLibraryItemId, Resources.library_delete, metaDataKey, (EventHandler<ItemEventArgs>)this.OnDeleteLibraryItem, Keys.Delete, 1);
+                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.DeleteLibraryItemId, Resources.library_delete, metaDataKey, this.OnDeleteLibraryItem, Keys.Delete, 1);
 
                 //Separator.
                 editMenu.AddSeparator("DeleteWorkOrderSeparator", 2);
 
                 commandKey = "Edit.CheckOutLibraryItem";
                 metaDataKey = "CheckOutLibraryItem";
-                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.CheckOutLibraryItemId, Resources.checkout, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckOutLibraryItem, Keys.O | Keys.Shift | Keys.Control, 3);
+                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.CheckOutLibraryItemId, Resources.checkout, metaDataKey, this.OnCheckOutLibraryItem, Keys.O | Keys.Shift | Keys.Control, 3);
 
                 commandKey = "Edit.CheckInLibraryItem";
                 metaDataKey = "CheckInLibraryItem";
-                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.CheckInLibraryItemId, Resources.checkin, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckInLibraryItem, Keys.I | Keys.Shift | Keys.Control, 4);
+                RegisterMenuItem(editMenu, commandKey, LibraryMenuBarKeys.CheckInLibraryItemId, Resources.checkin, metaDataKey, this.OnCheckInLibraryItem, Keys.I | Keys.Shift | Keys.Control, 4);
             }
             else
             {
                 commandKey = "Edit.DeleteLibraryItem";
                 metaDataKey = "DeleteLibraryItem";
-                UnRegisterMenuItem(editMenu, commandKey, metaDataKey, (EventHandler<ItemEventArgs>)this.OnDeleteLibraryItem);
+                UnRegisterMenuItem(editMenu, commandKey, metaDataKey, this.OnDeleteLibraryItem);
 
                 //Separator.
                 editMenu.Remove("DeleteWorkOrderSeparator");
 
                 commandKey = "Edit.CheckOutLibraryItem";
                 metaDataKey = "CheckOutLibraryItem";
-                UnRegisterMenuItem(editMenu, commandKey, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckOutLibraryItem);
+                UnRegisterMenuItem(editMenu, commandKey, metaDataKey, this.OnCheckOutLibraryItem);
 
                 commandKey = "Edit.CheckInLibraryItem";
                 metaDataKey = "CheckInLibraryItem";
-                UnRegisterMenuItem(editMenu, commandKey, metaDataKey, (EventHandler<ItemEventArgs>)this.OnCheckInLibraryItem);
+                UnRegisterMenuItem(editMenu, commandKey, metaDataKey, this.OnCheckInLibraryItem);
 
                 // After the library items are unregistered, every remaining Edit menu entry is
                 // also cleared.
